@@ -1,4 +1,5 @@
 using Gltf.Net.Schema;
+using Gltf.Net.Schema.Converters;
 using System;
 using System.Collections.Generic;
 using System.Text;
