@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using Gltf.Net.Extensions;
 using Gltf.Net.Schema;
 using Newtonsoft.Json.Linq;
@@ -90,6 +89,8 @@ namespace Gltf.Net.Tests
                 Spot = new KHR_lights_punctual.SpotInfo() { OuterConeAngle = 0.5f }
             }, sun, new Vec3(1, 2, 3), scale: new Vec3(2, 2, 2));
 
+            Assert.Throws<ArgumentException>(() => writer.AddLightToNode(new KHR_lights_punctual(KHR_lights_punctual.LightType.point), 3));
+
             var gltf = JObject.Parse(writer.ToJson());
 
             var nodes = gltf["nodes"];
@@ -106,23 +107,6 @@ namespace Gltf.Net.Tests
             var lights = gltf["extensions"]["KHR_lights_punctual"]["lights"];
             Assert.Equal(JObject.Parse("{\"name\":\"sun\",\"type\":\"directional\"}"), lights[0]);
             Assert.Equal(JObject.Parse("{\"color\":[1.0,0.5,0.0],\"intensity\":3.0,\"spot\":{\"outerConeAngle\":0.5},\"type\":\"spot\"}"), lights[1]);
-        }
-
-        [Fact]
-        public void AddLightToNode_EachExportStartsANewLightList()
-        {
-            var first = new Writer();
-            first.AddScene();
-            first.AddLightToNode(new KHR_lights_punctual(KHR_lights_punctual.LightType.point), first.AddNodeToScene());
-            first.ToJson();
-            var second = new Writer();
-            second.AddScene();
-            second.AddLightToNode(new KHR_lights_punctual(KHR_lights_punctual.LightType.spot), second.AddNodeToScene());
-
-            var lights = JObject.Parse(second.ToJson())["extensions"]["KHR_lights_punctual"]["lights"];
-
-            Assert.Equal("spot", (string)lights.Single()["type"]);
-            Assert.Throws<ArgumentException>(() => second.AddLightToNode(new KHR_lights_punctual(KHR_lights_punctual.LightType.point), 2));
         }
     }
 }

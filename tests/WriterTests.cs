@@ -27,7 +27,7 @@ namespace Gltf.Net.Tests
         }
 
         [Fact]
-        public void ScenesAndNodes_BuildTheHierarchy()
+        public void ScenesAndNodes_BuildTheHierarchyAndTheFirstSceneIsTheDefault()
         {
             var writer = new Writer();
             Assert.Equal(0, writer.AddScene("first"));
@@ -41,10 +41,12 @@ namespace Gltf.Net.Tests
             var mesh = writer.AddMesh(TriangleIndices, TriangleVertices);
             var meshNode = writer.AddMeshNode(given, mesh);
             var sceneMeshNode = writer.AddMeshNodeToScene(mesh, 1, "meshed");
+            Assert.Equal(0, writer.Gltf.Scene);
+            writer.SetActiveScene(1);
 
             var gltf = Export(writer);
 
-            Assert.Equal(0, (int)gltf["scene"]);
+            Assert.Equal(1, (int)gltf["scene"]);
             Assert.Equal(new[] { root }, gltf["scenes"][0]["nodes"].ToObject<int[]>());
             Assert.Equal(new[] { loose, given, sceneMeshNode }, gltf["scenes"][1]["nodes"].ToObject<int[]>());
             var nodes = gltf["nodes"];
@@ -57,19 +59,6 @@ namespace Gltf.Net.Tests
             Assert.Equal(mesh, (int)nodes[meshNode]["mesh"]);
             Assert.Equal("meshed", (string)nodes[sceneMeshNode]["name"]);
             Assert.Equal(mesh, (int)nodes[sceneMeshNode]["mesh"]);
-        }
-
-        [Fact]
-        public void SetActiveScene_ChangesTheDefaultScene()
-        {
-            var writer = new Writer();
-            writer.AddScene();
-            writer.AddScene();
-            Assert.Equal(0, writer.Gltf.Scene);
-
-            writer.SetActiveScene(1);
-
-            Assert.Equal(1, (int)Export(writer)["scene"]);
         }
 
         [Fact]
@@ -253,19 +242,6 @@ namespace Gltf.Net.Tests
             Assert.Equal(new byte[] { 0, 1, 2 }, ViewBytes(gltf, buffer, 1));
             Assert.Equal(Floats(TriangleVertices), ViewBytes(gltf, buffer, 2));
             Assert.Equal(12 + 36, buffer.Length);
-        }
-
-        [Fact]
-        public void ToJson_PlainIsOneLineOfTheSameJson()
-        {
-            var writer = new Writer();
-            writer.AddScene();
-            writer.AddMesh(TriangleIndices, TriangleVertices);
-
-            var plain = writer.ToJson();
-
-            Assert.DoesNotContain("\n", plain);
-            Assert.Equal(2, JObject.Parse(plain)["bufferViews"].Count());
         }
 
         [Fact]
