@@ -138,9 +138,9 @@ namespace Gltf.Net.Tests
 
             var gltf = Export(writer);
 
-            var indices = gltf["accessors"][(int)gltf["meshes"][0]["primitives"][0]["indices"]];
-            Assert.Equal(componentType, (int)indices["componentType"]);
-            var bytes = AccessorBytes(gltf, DataUriBytes(gltf), (int)gltf["meshes"][0]["primitives"][0]["indices"]);
+            var indices = (int)gltf["meshes"][0]["primitives"][0]["indices"];
+            Assert.Equal(componentType, (int)gltf["accessors"][indices]["componentType"]);
+            var bytes = AccessorBytes(gltf, DataUriBytes(gltf), indices);
             Assert.Equal(3 * size, bytes.Length);
             Assert.Equal(BitConverter.GetBytes(largest).Take(size), bytes.Skip(2 * size));
         }
