@@ -4,6 +4,7 @@ using Gltf.Net;
 using Gltf.Net.Schema;
 
 // Writes one red triangle as triangle.gltf and triangle.glb in the system's temporary folder.
+// A writer exports once (its buffers are combined on export), so each file gets its own writer.
 static byte[] Write(bool binary)
 {
     var writer = new Writer("Gltf.Net example");

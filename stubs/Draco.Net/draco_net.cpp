@@ -2,7 +2,6 @@
 // when there are no indices) with one point per vertex and encodes it with Debian's libdraco.
 #include <cstdlib>
 #include <cstring>
-#include <memory>
 #include <string>
 
 #include "draco/compression/encode.h"
@@ -34,9 +33,9 @@ extern "C" int draco_net_encode(const int *indices, int indexCount, const float 
                                 const float *normals, int normalCount, const uint8_t *colors, int colorCount,
                                 const float *texCoords, int texCoordCount, const Options *options,
                                 uint8_t **data, int *length) {
-  std::unique_ptr<draco::Mesh> mesh(indices ? new draco::Mesh() : nullptr);
-  std::unique_ptr<draco::PointCloud> pointCloud(indices ? nullptr : new draco::PointCloud());
-  draco::PointCloud &cloud = indices ? *mesh : *pointCloud;
+  draco::Mesh mesh;
+  draco::PointCloud pointCloud;
+  draco::PointCloud &cloud = indices ? mesh : pointCloud;
   cloud.set_num_points(vertexCount / 3);
 
   draco::Encoder encoder;
@@ -52,14 +51,14 @@ extern "C" int draco_net_encode(const int *indices, int indexCount, const float 
 
   draco::EncoderBuffer buffer;
   draco::Status status;
-  if (mesh) {
+  if (indices) {
     for (int i = 0; i + 2 < indexCount; i += 3) {
-      mesh->AddFace({draco::PointIndex(indices[i]), draco::PointIndex(indices[i + 1]),
-                     draco::PointIndex(indices[i + 2])});
+      mesh.AddFace({draco::PointIndex(indices[i]), draco::PointIndex(indices[i + 1]),
+                    draco::PointIndex(indices[i + 2])});
     }
-    status = encoder.EncodeMeshToBuffer(*mesh, &buffer);
+    status = encoder.EncodeMeshToBuffer(mesh, &buffer);
   } else {
-    status = encoder.EncodePointCloudToBuffer(*pointCloud, &buffer);
+    status = encoder.EncodePointCloudToBuffer(pointCloud, &buffer);
   }
 
   // The caller frees the bytes with draco_net_free: the encoded data, or the error message.
