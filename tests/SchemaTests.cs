@@ -63,6 +63,12 @@ namespace Gltf.Net.Tests
             Assert.Equal(Image.ImageMimeType.Png, images[1].MimeType);
             Assert.Equal(Image.ImageMimeType.Png, Serializer.Deserialize<Image>("{\"mimeType\":\"image/webp\"}").MimeType);
             Assert.Equal("{\n  \"offset\": [\n    0.25,\n    0.75\n  ],\n  \"rotation\": 1.5\n}", read.Extensions[KHR_texture_transform.EXTENSION_NAME].ToJson().Replace("\r", ""));
+
+            // Optional members may be absent: a 2x2 matrix accessor without "normalized", a file with only its asset.
+            var accessor = Serializer.Deserialize<Accessor>("{\"componentType\":5126,\"count\":1,\"type\":\"MAT2\"}");
+            Assert.Null(accessor.Normalized);
+            Assert.Contains("\"type\":\"MAT2\"", Serializer.Serialize(accessor));
+            Assert.Null(Serializer.Deserialize<GltfObject>("{\"asset\":{\"version\":\"2.0\"}}").Scene);
         }
 
         [Fact]

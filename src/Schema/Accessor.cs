@@ -54,7 +54,7 @@ namespace Gltf.Net.Schema
             VEC4 = 4,
             
             /// <summary/>
-            MAT2 = AccessorType.VEC4,
+            MAT2 = 5,
             
             /// <summary/>
             MAT3 = 9,
@@ -120,7 +120,7 @@ namespace Gltf.Net.Schema
         /// <summary>
         /// Gets or sets specifies whether integer data values are normalized before usage.
         /// </summary>
-        [JsonProperty("normalized", Required = Required.Always)]
+        [JsonProperty("normalized")]
         public bool? Normalized;
 
         /// <summary>

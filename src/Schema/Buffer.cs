@@ -13,7 +13,7 @@ namespace Gltf.Net.Schema
         /// <summary>
         /// Gets or sets the uri of the buffer.  Can refer to a valid file or be a data-uri.
         /// </summary>
-        [JsonProperty("uri", Required = Required.Always)]
+        [JsonProperty("uri")]
         public string Uri;
 
         /// <summary>

@@ -22,30 +22,30 @@ namespace Gltf.Net.Schema
         public HashSet<string> ExtensionsRequired;
 
         /// <summary>
-        /// Required lists must be present on read, even if they are empty.
+        /// Lists may be absent on read, and then stay null.
         /// </summary>
-        [JsonProperty("buffers", Required = Required.Always)]
+        [JsonProperty("buffers")]
         public List<Buffer> Buffers;
 
-        [JsonProperty("bufferViews", Required = Required.Always)]
+        [JsonProperty("bufferViews")]
         public List<BufferView> BufferViews;
 
         /// <summary>
-        /// Nullable, but required: reading fails if the key is absent or null.
+        /// The default scene; null when the file names none.
         /// </summary>
-        [JsonProperty("scene", Required = Required.Always)]
+        [JsonProperty("scene")]
         public int? Scene;
 
-        [JsonProperty("scenes", Required = Required.Always)]
+        [JsonProperty("scenes")]
         public List<Scene> Scenes;
 
-        [JsonProperty("accessors", Required = Required.Always)]
+        [JsonProperty("accessors")]
         public List<Accessor> Accessors;
 
         [JsonProperty("cameras")]
         public List<Camera> Cameras;
 
-        [JsonProperty("nodes", Required = Required.Always)]
+        [JsonProperty("nodes")]
         public List<Node> Nodes;
 
         [JsonProperty("materials")]
