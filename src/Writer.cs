@@ -222,7 +222,7 @@ namespace Gltf.Net
                 // includes them.
                 for (var i = 0; i < binaryPadding; i++)
                 {
-                    data[pos] = (byte)0x20;
+                    data[pos] = (byte)0x00;
                     pos++;
                 }
             }

@@ -264,6 +264,8 @@ namespace Gltf.Net.Tests
             Assert.Equal(48, bin.Length);
             Assert.Equal(Floats(TriangleVertices), ViewBytes(gltf, bin, 1));
             Assert.Equal(new byte[] { 9, 8, 7, 6, 5, 4, 3 }, ViewBytes(gltf, bin, 2));
+            Assert.Equal(0, bin[47]);
+            Assert.Null(Serializer.Deserialize<GltfObject>(jsonText).Buffers[0].Uri);
         }
     }
 }
