@@ -137,7 +137,7 @@ namespace Gltf.Net
         public byte[] ToBinary()
         {
             this.FinalizeExtensions?.Invoke(this, new EventArgs());
-            byte[] chunkLength = null;
+            byte[] binChunkHeader = null;
             int binaryPadding = 0;
             this.FlattenBuffers();
             // The binary container carries the bytes in its own chunk, so no data uri is embedded
@@ -156,10 +156,10 @@ namespace Gltf.Net
                 binaryPadding = binRemainder > 0 ? 4 - binRemainder : 0;
                 // The chunk header is 8 bytes: a 4-byte length followed by a 4-byte chunk type,
                 // written in the byte order of BitConverter.
-                chunkLength = new byte[8];
-                Array.Copy(BitConverter.GetBytes(((uint)(binBuffer.Length)) + binaryPadding), 0, chunkLength, 0, 4);
+                binChunkHeader = new byte[8];
+                Array.Copy(BitConverter.GetBytes(((uint)(binBuffer.Length)) + binaryPadding), 0, binChunkHeader, 0, 4);
                 // BIN
-                Array.Copy(BitConverter.GetBytes(5130562u), 0, chunkLength, 4, 4);
+                Array.Copy(BitConverter.GetBytes(5130562u), 0, binChunkHeader, 4, 4);
             }
 
 
@@ -172,15 +172,15 @@ namespace Gltf.Net
             var gltfRemainder = result.Length % 4;
             var gltfPadding = gltfRemainder > 0 ? 4 - gltfRemainder : 0;
 
-            var chunk0Length = new byte[8];
-            Array.Copy(BitConverter.GetBytes(((uint)(result.Length)) + gltfPadding), 0, chunk0Length, 0, 4);
+            var jsonChunkHeader = new byte[8];
+            Array.Copy(BitConverter.GetBytes(((uint)(result.Length)) + gltfPadding), 0, jsonChunkHeader, 0, 4);
             // JSON
-            Array.Copy(BitConverter.GetBytes(1313821514u), 0, chunk0Length, 4, 4);
+            Array.Copy(BitConverter.GetBytes(1313821514u), 0, jsonChunkHeader, 4, 4);
 
             // The total is a 12-byte file header, the JSON chunk header, the JSON with its
             // padding, and the optional binary chunk header with its bytes and padding. This same
             // value is written into the header's length field.
-            var length = 12 + result.Length + gltfPadding + chunk0Length.Length + (chunkLength != null ? chunkLength.Length : 0) + binaryPadding + (binBuffer != null ? binBuffer.Length : 0);
+            var length = 12 + result.Length + gltfPadding + jsonChunkHeader.Length + (binChunkHeader != null ? binChunkHeader.Length : 0) + binaryPadding + (binBuffer != null ? binBuffer.Length : 0);
             var data = new byte[length];
             var pos = 0;
             // glTF
@@ -194,8 +194,8 @@ namespace Gltf.Net
             pos += 4;
 
             // Chunk 0 - JSON Header
-            Array.Copy(chunk0Length, 0, data, pos, chunk0Length.Length);
-            pos += chunk0Length.Length;
+            Array.Copy(jsonChunkHeader, 0, data, pos, jsonChunkHeader.Length);
+            pos += jsonChunkHeader.Length;
 
             // Chunk 0 - JSON
             Array.Copy(result, 0, data, pos, result.Length);
@@ -208,11 +208,11 @@ namespace Gltf.Net
                 pos++;
             }
 
-            if (chunkLength != null)
+            if (binChunkHeader != null)
             {
                 // Chunk 1 - BIN Header
-                Array.Copy(chunkLength, 0, data, pos, chunkLength.Length);
-                pos += chunkLength.Length;
+                Array.Copy(binChunkHeader, 0, data, pos, binChunkHeader.Length);
+                pos += binChunkHeader.Length;
 
                 // Chunk 1 - BIN (Optional)
                 Array.Copy(binBuffer, 0, data, pos, binBuffer.Length);
@@ -277,7 +277,7 @@ namespace Gltf.Net
             }
         }
 
-        private int GetNumberOfPartials(byte[] data, Accessor.AccessorComponentType componentType)
+        private int GetNumberOfComponents(byte[] data, Accessor.AccessorComponentType componentType)
         {
             // Counts whole components. Trailing bytes that do not fill a component are dropped by
             // integer division.
@@ -288,22 +288,22 @@ namespace Gltf.Net
         /// Converts a component count into an element count. For example, 9 floats as VEC3 give 3
         /// elements. MAT2 is not handled and falls to the exception.
         /// </summary>
-        private int GetNumberOfItems(int itemCount, Accessor.AccessorType type)
+        private int GetNumberOfItems(int componentCount, Accessor.AccessorType type)
         {
             switch (type)
             {
                 case Accessor.AccessorType.SCALAR:
-                    return itemCount;
+                    return componentCount;
                 case Accessor.AccessorType.VEC2:
-                    return itemCount / 2;
+                    return componentCount / 2;
                 case Accessor.AccessorType.VEC3:
-                    return itemCount / 3;
+                    return componentCount / 3;
                 case Accessor.AccessorType.VEC4:
-                    return itemCount / 4;
+                    return componentCount / 4;
                 case Accessor.AccessorType.MAT3:
-                    return itemCount / 9;
+                    return componentCount / 9;
                 case Accessor.AccessorType.MAT4:
-                    return itemCount / 16;
+                    return componentCount / 16;
                 default:
                     throw new ArgumentException("Unsupported accessor type");
             }
@@ -316,7 +316,7 @@ namespace Gltf.Net
                 ComponentType = componentType,
                 Type = type,
                 BufferView = AddBufferView(new WriteBuffer(data, componentType), target), 
-                Count = GetNumberOfItems(GetNumberOfPartials(data, componentType), type),
+                Count = GetNumberOfItems(GetNumberOfComponents(data, componentType), type),
                 Min = min,
                 Max = max,
                 Normalized = normalized ? true : (bool?)null
@@ -819,9 +819,9 @@ namespace Gltf.Net
         {
             // Creates a new root node in the scene and attaches the mesh to it. The returned value
             // is the node index, not the mesh index.
-            var sceneIndex = AddNodeToScene(scene, name);
-            Gltf.Nodes[sceneIndex].Mesh = mesh;
-            return sceneIndex;
+            var nodeIndex = AddNodeToScene(scene, name);
+            Gltf.Nodes[nodeIndex].Mesh = mesh;
+            return nodeIndex;
         }
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace Gltf.Net.Schema
         /// Uses the same null handling as settings, so that Unknown.FromObject drops nulls the way
         /// Serialize does.
         /// </summary>
-        internal static readonly JsonSerializer mockSerializer = new JsonSerializer
+        internal static readonly JsonSerializer jsonSerializer = new JsonSerializer
         {
             NullValueHandling = NullValueHandling.Ignore
         };

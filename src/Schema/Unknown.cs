@@ -21,7 +21,7 @@ namespace Gltf.Net.Schema
         {
             // The object must serialize to a JSON object, not an array or a plain value. Its null
             // members are dropped.
-            return new Unknown(JObject.FromObject(obj, Serializer.mockSerializer));
+            return new Unknown(JObject.FromObject(obj, Serializer.jsonSerializer));
         }
 
         public T ToObject<T>()
