@@ -9,7 +9,7 @@ namespace Gltf.Net
 {
     public class Writer
     {
-        public readonly Gltf.Net.Schema.GltfObject Gltf;
+        public readonly GltfObject Gltf;
 
         public Writer(string generator = null)
         {
@@ -204,7 +204,7 @@ namespace Gltf.Net
             for (var i = 0; i < gltfPadding; i++)
             {
                 // The JSON chunk is padded with spaces, which keeps the text valid JSON.
-                data[pos] = (byte)0x20;
+                data[pos] = 0x20;
                 pos++;
             }
 
@@ -222,7 +222,7 @@ namespace Gltf.Net
                 // includes them.
                 for (var i = 0; i < binaryPadding; i++)
                 {
-                    data[pos] = (byte)0x00;
+                    data[pos] = 0x00;
                     pos++;
                 }
             }

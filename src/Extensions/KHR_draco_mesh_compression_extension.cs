@@ -92,13 +92,13 @@ namespace Gltf.Net.Extensions
             }
 
             //The draco primitive
-            var dracoMesh = new Gltf.Net.Schema.Mesh.MeshPrimitive()
+            var dracoMesh = new MeshPrimitive()
             {
                 Mode = mode,
                 Material = material
             };
             // Marked required, as readers can't use the primitive without decoding.
-            writer.AddExtensionUsed(Extensions.KHR_draco_mesh_compression.EXTENSION_NAME, true);
+            writer.AddExtensionUsed(KHR_draco_mesh_compression.EXTENSION_NAME, true);
             //The indices accessor
             if (mode == MeshPrimitive.PrimitiveMode.TRIANGLES)
             {
@@ -179,7 +179,7 @@ namespace Gltf.Net.Extensions
             //Write the draco buffer
             var bufferView = writer.AddBufferView(new WriteBuffer(encodedMesh, Accessor.AccessorComponentType.BYTE));
             //Write the dracoExtension
-            var dracoExtension = new Net.Extensions.KHR_draco_mesh_compression()
+            var dracoExtension = new KHR_draco_mesh_compression()
             {
                 BufferView = bufferView,
                 Attributes = new Dictionary<MeshPrimitive.PrimitiveAttribute, int>()
@@ -210,7 +210,7 @@ namespace Gltf.Net.Extensions
             }
             dracoMesh.Extensions = new Dictionary<string, Unknown>()
             {
-                {Extensions.KHR_draco_mesh_compression.EXTENSION_NAME, Unknown.FromObject(dracoExtension)}
+                {KHR_draco_mesh_compression.EXTENSION_NAME, Unknown.FromObject(dracoExtension)}
             };
 
             // Name is sanitised before storing; each call makes a new mesh with a single

@@ -20,9 +20,9 @@ namespace Gltf.Net.Extensions
         private class LightList
         {
             [JsonProperty("lights")]
-            public List<Net.Extensions.KHR_lights_punctual> Lights = new List<Net.Extensions.KHR_lights_punctual>();
+            public List<KHR_lights_punctual> Lights = new List<KHR_lights_punctual>();
 
-            public int AddLight(Net.Extensions.KHR_lights_punctual light)
+            public int AddLight(KHR_lights_punctual light)
             {
                 Lights.Add(light);
                 return Lights.Count - 1;
@@ -57,10 +57,10 @@ namespace Gltf.Net.Extensions
             writerData.Remove(writer);
 
             // Added as not required, so readers may ignore the lights.
-            writer.AddExtension(Net.Extensions.KHR_lights_punctual.EXTENSION_NAME, Unknown.FromObject(list), false);
+            writer.AddExtension(KHR_lights_punctual.EXTENSION_NAME, Unknown.FromObject(list), false);
         }
 
-        private static int AddLightDefinition(this Writer writer, Net.Extensions.KHR_lights_punctual light)
+        private static int AddLightDefinition(this Writer writer, KHR_lights_punctual light)
         {
             // First light for a writer creates its list and subscribes once; later calls reuse
             // both.
@@ -76,7 +76,7 @@ namespace Gltf.Net.Extensions
         /// Adds a new child node carrying the light and returns its node index; the parent must
         /// already exist.
         /// </summary>
-        public static int AddLightToNode(this Writer writer, Net.Extensions.KHR_lights_punctual definition, int parent, Vec3 translation = null, Vec4 rotation = null, Vec3 scale = null, Matrix4 matrix = null)
+        public static int AddLightToNode(this Writer writer, KHR_lights_punctual definition, int parent, Vec3 translation = null, Vec4 rotation = null, Vec3 scale = null, Matrix4 matrix = null)
         {
             // Negative parents are not checked here and fail at the index lookup below.
             if (parent >= writer.Gltf.Nodes.Count)
@@ -91,7 +91,7 @@ namespace Gltf.Net.Extensions
                 Extensions = new Dictionary<string, Unknown>()
                 {
                     {
-                        Net.Extensions.KHR_lights_punctual.EXTENSION_NAME, Unknown.FromObject(new LightReference()
+                        KHR_lights_punctual.EXTENSION_NAME, Unknown.FromObject(new LightReference()
                         {
                             Light = definitionIndex
                         })
